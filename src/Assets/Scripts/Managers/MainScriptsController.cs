@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MainScriptsController : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+        Application.targetFrameRate = 60;
+    }
+
+}
