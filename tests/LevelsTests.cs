@@ -108,6 +108,7 @@ public class LevelsTests
         Assert.Equal("Jugar", languages.ActiveLanguage.Words["Play"]);
         levels.NextCity();
         levels.NextMission();
+        levels.Cities[0].MissionGroups[0].Missions[0].Completed = true;
         int raised = 0;
         languages.LanguageChanged += () => raised++;
 
@@ -119,6 +120,7 @@ public class LevelsTests
         Assert.Equal(1, raised);
         Assert.Equal("Old Town", levels.ActiveCity.Name);
         Assert.Same(levels.Cities[1].MissionGroups[0].Missions[1], levels.ActiveMission);
+        Assert.True(levels.Cities[0].MissionGroups[0].Missions[0].Completed);
     }
 
     [Fact]

@@ -234,6 +234,8 @@ public class LevelsManager : MonoBehaviour
 
     public void ParseAllLevels(string source)
     {
+        if (ActiveCity != null)
+            SaveGame();
         Cities = new List<City>();
 
         TextAsset json_File = Resources.Load<TextAsset>(source);
@@ -337,7 +339,8 @@ public class LevelsManager : MonoBehaviour
             }
 
         }
-        PlayerPrefs.SetString("LevelSaveData", rootObj.ToString());
+        SavedLevelDataJson = rootObj.ToString();
+        PlayerPrefs.SetString("LevelSaveData", SavedLevelDataJson);
     }
 
     void OnDestroy()
