@@ -276,17 +276,14 @@ public class LevelsManager : MonoBehaviour
 
         if (SavedLevelDataJson != string.Empty)
         {
-            JSONNode json_Node1 = JSONNode.Parse(SavedLevelDataJson);
-            JSONArray cities1 = json_Node1["Cities"].AsArray;
-            for (int a = 0; a < cities1.Count; a++)
+            JSONNode savedJsonNode = JSONNode.Parse(SavedLevelDataJson);
+            JSONArray savedCities = savedJsonNode["Cities"].AsArray;
+            for (int a = 0; a < savedCities.Count; a++)
             {
-                JSONNode city = cities1[a];
-                JSONArray missionGroups = cities1[a]["MissionGroups"].AsArray;
+                JSONArray missionGroups = savedCities[a]["MissionGroups"].AsArray;
 
                 for (int b = 0; b < missionGroups.Count; b++)
                 {
-                    JSONNode missionGroup = missionGroups[b];
-
                     JSONArray missions = missionGroups[b]["Missions"].AsArray;
 
                     for (int c = 0; c < missions.Count; c++)
@@ -349,7 +346,7 @@ public class LevelsManager : MonoBehaviour
     }
 
     public delegate void CityDelegate(City city);
-    public delegate void MissionDelegate(Mission missionp);
+    public delegate void MissionDelegate(Mission mission);
     public delegate void MissionGroupDelegate(MissionGroup missionGroup);
  
 
