@@ -46,11 +46,6 @@ namespace SimpleJSON
             get { return this as JSONClass; }
         }
 
-        public static explicit operator string(JSONNode node)
-        {
-            return node == null ? null : node.Value;
-        }
-
         public static JSONNode Parse(string json)
         {
             using (JsonDocument document = JsonDocument.Parse(json))

@@ -71,13 +71,13 @@ public class WeaponsManager : MonoBehaviour
 
     void ParseAllWeapons()
     {
-        JSONNode json_Node_s = JSONNode.Parse(SavedUserUpgrades);
-        JSONArray savedWeapons = json_Node_s["Weapons"].AsArray;
+        JSONNode savedJsonNode = JSONNode.Parse(SavedUserUpgrades);
+        JSONArray savedWeapons = savedJsonNode["Weapons"].AsArray;
 
         Dictionary<string, UpgradeLevelParseHelper> weaponsOwned = new Dictionary<string, UpgradeLevelParseHelper>();
         for (int a = 0; a < savedWeapons.Count; a++)
         {
-            weaponsOwned.Add((string)savedWeapons[a]["Name"], JsonUtility.FromJson<UpgradeLevelParseHelper>(savedWeapons[a].ToString()));
+            weaponsOwned.Add(savedWeapons[a]["Name"].Value, JsonUtility.FromJson<UpgradeLevelParseHelper>(savedWeapons[a].ToString()));
         }
 
         TextAsset json_File = Resources.Load<TextAsset>("weapons");
@@ -206,11 +206,11 @@ public class WeaponsManager : MonoBehaviour
         upgrade1.Level = 1;
 
 
-        string weaponJson = JsonUtility.ToJson(upgrade1);
-        Debug.Log(weaponJson);
+        string upgradeJson = JsonUtility.ToJson(upgrade1);
+        Debug.Log(upgradeJson);
 
-        WeaponUpgrade weapon2 = JsonUtility.FromJson<WeaponUpgrade>(weaponJson);
-        Debug.Log(weapon2.ClipSize);
+        WeaponUpgrade upgrade2 = JsonUtility.FromJson<WeaponUpgrade>(upgradeJson);
+        Debug.Log(upgrade2.ClipSize);
     }
 
 
