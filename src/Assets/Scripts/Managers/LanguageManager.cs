@@ -55,8 +55,7 @@ public class LanguageManager : MonoBehaviour
 
     public void ChangeLanguage(int id)
     {
-        bool res1 = SetLanguage(id);
-        if (res1)
+        if (SetLanguage(id))
         {
             PlayerPrefs.SetInt("Language", id);
         }
