@@ -28,7 +28,7 @@ namespace UnityEngine.Purchasing
     {
         void OnInitializeFailed(InitializationFailureReason error);
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+        void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
     }
 

@@ -96,9 +96,9 @@ builder.Configure<IGooglePlayConfiguration>().SetPublicKey("YOUR_GOOGLE_PLAY_PUB
     //AFTER BUYING
 
     //FAIL
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        Debug.Log("purchase failed: " + i.definition);
+        Debug.Log("purchase failed: " + product.definition);
     }
 
     //SUCCEED
